@@ -118,6 +118,7 @@ public class GamePlayScript : MonoBehaviour {
             Delivery_Point.transform.localPosition = new Vector3(409f, -2.65f, -671.17f);
             Delivery_Point.transform.localRotation = Quaternion.Euler(0, 90.00001f, 0);
             LPlay[7].SetActive(true);
+            GameManager.Instance.endLevelLoadContainer = true;
         }
         Truck.GetComponent<Rigidbody>().isKinematic = true;
         TsAdsManager.InitializeAdmobInterstitial();
