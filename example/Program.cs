@@ -25,7 +25,7 @@ public static class Program {
     public static void Run(string line) {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
-        string name = string.Join(" ", words, Math.Min(1, words.Length), Math.Max(0, words.Length - 1));
+        string name = line.Trim().Substring(command.Length).Trim();
         int number;
         float seconds;
         KeyCode key;
