@@ -91,10 +91,10 @@ public class BarFillingScript : MonoBehaviour {
                 GameObject.Find("bar").GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0, 0, GameManager.Instance.filling, 1);
 
                 Debug.Log("this is the ....");
-                onetime = false;
-                twotime = false;
-                threetime = false;
-                fourtime = false;
+                GameObject.Find("Col1").GetComponent<BarFillingScript>().onetime = false;
+                GameObject.Find("Col2").GetComponent<BarFillingScript>().twotime = false;
+                GameObject.Find("Col3").GetComponent<BarFillingScript>().threetime = false;
+                GameObject.Find("Col4").GetComponent<BarFillingScript>().fourtime = false;
                 firstTime = false;
                 iTween.ScaleTo(GameObject.Find("loadingBar"), iTween.Hash("x", 1.32f, "time", 2.0f, "delay", 0.1f, "easetype", iTween.EaseType.linear));
 

@@ -172,6 +172,7 @@ public class GamePlayScript : MonoBehaviour {
         Application.LoadLevel("2_GamePlay");
     }
     void btnResume() {
+        StopAllCoroutines();
         Time.timeScale = 1f;
         AudioListener.pause = false;
         ColorChangeToOne();

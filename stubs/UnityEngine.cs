@@ -13,7 +13,7 @@ namespace UnityEngine {
         public static Action<string> build;
         public static bool quit;
         internal static int level = -1;
-        static List<(IEnumerator routine, float at)> routines = new List<(IEnumerator, float)>();
+        static List<(IEnumerator routine, float at, MonoBehaviour owner)> routines = new List<(IEnumerator, float, MonoBehaviour)>();
 
         // One frame: the scene asked for, Start, Update, then the coroutines that are due.
         public static void Frame(float seconds) {
@@ -37,18 +37,22 @@ namespace UnityEngine {
                     behaviour.Call("Update", null);
                 }
             }
-            List<(IEnumerator routine, float at)> due = routines.FindAll(r => r.at <= Time.time);
+            List<(IEnumerator routine, float at, MonoBehaviour owner)> due = routines.FindAll(r => r.at <= Time.time);
             routines.RemoveAll(r => r.at <= Time.time);
-            foreach ((IEnumerator routine, float at) in due) {
-                Resume(routine);
+            foreach ((IEnumerator routine, float at, MonoBehaviour owner) in due) {
+                Resume(routine, owner);
             }
         }
 
-        internal static void Resume(IEnumerator routine) {
+        internal static void Resume(IEnumerator routine, MonoBehaviour owner) {
             if (routine.MoveNext()) {
                 WaitForSeconds wait = routine.Current as WaitForSeconds;
-                routines.Add((routine, Time.time + (wait == null ? 0f : wait.seconds)));
+                routines.Add((routine, Time.time + (wait == null ? 0f : wait.seconds), owner));
             }
+        }
+
+        internal static void Stop(MonoBehaviour owner) {
+            routines.RemoveAll(r => r.owner == owner);
         }
 
         static List<MonoBehaviour> Behaviours() {
@@ -189,7 +193,11 @@ namespace UnityEngine {
         internal bool started;
 
         public void StartCoroutine(IEnumerator routine) {
-            Engine.Resume(routine);
+            Engine.Resume(routine, this);
+        }
+
+        public void StopAllCoroutines() {
+            Engine.Stop(this);
         }
 
         public static void print(object message) {

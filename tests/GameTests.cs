@@ -190,6 +190,8 @@ public class GameTests {
         Assert.Equal(1f, Alpha("Gas"));
         Assert.Equal(10f, Position("PauseMenu").y);
         Assert.Equal(10f, Position("GameOver").y);
+        Run("click btnPause", "wait 0.5", "click btnResume", "wait 1");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -269,6 +271,8 @@ public class GameTests {
     public void Level8LoadsTheContainerAtTheFirstDeliveryAndWinsAtTheSecond() {
         Play("2_GamePlay", 8, 8, "click btnOk");
         Deliver("enter");
+        Run("wait 0.1");
+        Deliver("exit");
         Run("wait 3");
         Assert.Equal(new Vector3(10, 10, 0), Position("Loading"));
         Assert.True(GameObject.Find("Container").activeSelf);
