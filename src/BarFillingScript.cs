@@ -98,12 +98,12 @@ public class BarFillingScript : MonoBehaviour {
                 firstTime = false;
                 iTween.ScaleTo(GameObject.Find("loadingBar"), iTween.Hash("x", 1.32f, "time", 2.0f, "delay", 0.1f, "easetype", iTween.EaseType.linear));
 
-                StartCoroutine(sim1());
+                StartCoroutine(FinishLoadingContainer());
             }
 
         }
     }
-    IEnumerator sim1() {
+    IEnumerator FinishLoadingContainer() {
         yield return new WaitForSeconds(2f);
         GameManager.Instance.endLevelLoadContainer = false;
         iTween.MoveTo(GameObject.Find("Loading"), iTween.Hash("x", 10.0f, "y", 10.0f, "time", 0.1f, "islocal", true, "delay", 0.0f, "easetype", iTween.EaseType.easeOutElastic));

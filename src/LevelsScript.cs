@@ -31,11 +31,11 @@ public class LevelsScript : MonoBehaviour {
 
                 iTween.ScaleTo(GameObject.Find("loadingBar"), iTween.Hash("x", 1.32f, "time", 3.5f, "delay", 0.7f, "easetype", iTween.EaseType.linear));
                 TsAdsManager.ShowAdmobInterstitial();
-                StartCoroutine(sim1());
+                StartCoroutine(LoadNextLevel());
             }
         }
     }
-    IEnumerator sim1() {
+    IEnumerator LoadNextLevel() {
         yield return new WaitForSeconds(0.5f);
         Application.LoadLevelAsync(Application.loadedLevel + 1);
     }
