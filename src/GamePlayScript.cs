@@ -195,7 +195,7 @@ public class GamePlayScript : MonoBehaviour {
         iTween.MoveTo(GameObject.Find("Pause"), iTween.Hash("y", 4f, "time", 1f, "easetype", iTween.EaseType.easeOutElastic));
     }
     void moveDeliveryPoint(string name, Vector3 pos, Vector3 rot) {
-        GameObject.Find(name).transform.localPosition = new Vector3(pos.x, pos.y, pos.z);
-        GameObject.Find(name).transform.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
+        GameObject.Find(name).transform.localPosition = pos;
+        GameObject.Find(name).transform.eulerAngles = rot;
     }
 }
